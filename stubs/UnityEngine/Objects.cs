@@ -1,6 +1,5 @@
 // A stand-in for the Unity engine, not the engine: the scene's objects and components, with only the members
 // that the game's scripts and the start call.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
