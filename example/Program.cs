@@ -53,10 +53,10 @@ public static class Program
 					break;
 				case "play":
 				case "reverse":
-					AnimationState state = Find(words[1]).animation[rest];
-					state.normalizedTime = words[0] == "play" ? 0 : 0.99999f;
-					state.speed = words[0] == "play" ? 1 : -1;
-					Find(words[1]).animation.Play(rest);
+					Animation animation = Find(words[1]).animation;
+					animation[rest].normalizedTime = words[0] == "play" ? 0 : 0.99999f;
+					animation[rest].speed = words[0] == "play" ? 1 : -1;
+					animation.Play(rest);
 					break;
 				case "target":
 					Find("holder kamere").GetComponent<RotateGirl>().Target = new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
