@@ -374,10 +374,10 @@ public class RotateGirl : MonoBehaviour {
 			{
 				isDoubleTouch = false;
 				
-				// Elapsed ms is built from the span's Seconds and Milliseconds parts. A second
+				// Elapsed ms is the span's whole length, minutes included. A second
 				// release within 500 ms of the first tap's press resets the view. Otherwise that
 				// press becomes the new reference and the check stays armed.
-				if((System.DateTime.Now - startTimeDouble).Seconds*1000 + (System.DateTime.Now - startTimeDouble).Milliseconds < 500)
+				if((System.DateTime.Now - startTimeDouble).TotalMilliseconds < 500)
 				{
 					RestartToStartValue();	
 				}
@@ -387,7 +387,7 @@ public class RotateGirl : MonoBehaviour {
 					isDoubleTouch = true;
 				}
 			}
-			else if((System.DateTime.Now - startTimeTap).Seconds*1000 + (System.DateTime.Now - startTimeTap).Milliseconds < 150)
+			else if((System.DateTime.Now - startTimeTap).TotalMilliseconds < 150)
 			{
 				isDoubleTouch = true;
 			}

@@ -60,6 +60,11 @@ public class JobTests
 		float holder = Get("holder kamere").position.y;
 		Assert.InRange(holder, 26.8978f, 26.9478f);
 		Assert.Equal(27.19028 - (26.9478 - holder) / ((26.9478 - 26.36067) / (27.19028 - 26.99893)), Get("HolderPozadine").position.y, 4);
+		camera.fieldOfView = 12;
+		Run("press 480 320", "release");
+		Thread.Sleep(60200);
+		Run("press 480 320", "release");
+		Assert.Equal(12, camera.fieldOfView);
 	}
 
 	[Fact]
