@@ -22,14 +22,14 @@ public class Buy : MonoBehaviour {
 	
 	public void SklanjaSeAnimacijaGotova()
 	{
-		StartCoroutine("WaitForEndOfFrameRenderDisable");
+		StartCoroutine("WaitToDisableRenderers");
 	}
 	
 	/// <summary>
 	/// Hides this renderer and the first child's 0.05 s after the event. The object stays active,
 	/// and a child must exist.
 	/// </summary>
-	IEnumerator WaitForEndOfFrameRenderDisable()
+	IEnumerator WaitToDisableRenderers()
 	{
 		yield return new WaitForSeconds(0.05f);
 		gameObject.renderer.enabled = false;
