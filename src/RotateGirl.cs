@@ -65,14 +65,14 @@ public class RotateGirl : MonoBehaviour {
     IEnumerator Movement(Vector3 target)
     {
 		Debug.Log("Movement");
-        float currentSmot = 0.2f;
+        float currentSmoothing = 0.2f;
         float startDistance = (Vector3.Distance(go_holder.transform.position, target));
 
         while (Vector3.Distance(go_holder.transform.position, target) > 0.05f)
         {
             if (Vector3.Distance(go_holder.transform.position, target) > 0.3f * startDistance)
             {
-                go_holder.transform.position = Vector3.Lerp(go_holder.transform.position, target, currentSmot * Time.deltaTime);
+                go_holder.transform.position = Vector3.Lerp(go_holder.transform.position, target, currentSmoothing * Time.deltaTime);
 				
 				
 				// Maps holder y onto background y: a holder at kameraHolderOff puts the background
@@ -84,9 +84,9 @@ public class RotateGirl : MonoBehaviour {
 				
 				
 				
-                if (currentSmot < smoothing)
+                if (currentSmoothing < smoothing)
                 {
-                    currentSmot *= 1 + 3.0f * Time.deltaTime;
+                    currentSmoothing *= 1 + 3.0f * Time.deltaTime;
                 }
             }
             else
